@@ -199,7 +199,7 @@ public static class Example {
 	}
 
 	static GameObject Particle(string name) {
-		GameObject g = new GameObject(name);
+		GameObject g = Tagged(name, name);
 		g.AddComponent<ParticleSystem>();
 		return g;
 	}
