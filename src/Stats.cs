@@ -12,11 +12,9 @@ public class Stats : MonoBehaviour {
 	public int defammo;
 	public int XP;										//XP won on this map
 	
-	PlayerSettings playerSettings;
 	MobileFPSController controller;
 	
 	void Start(){
-		playerSettings = GameObject.FindGameObjectWithTag("Player Settings").GetComponent<PlayerSettings>();
 		controller = GetComponent<MobileFPSController>();
 	}
 	
@@ -37,6 +35,7 @@ public class Stats : MonoBehaviour {
 	
 	//XP for a kill: also added to the XP to spend, and the map's record raised
 	public void AddXP(int xp){
+		PlayerSettings playerSettings = controller.PlayerSettings;
 		XP += xp;
 		playerSettings.availableXP += xp;
 		if(XP > playerSettings.missionRecord[playerSettings.currentMission]){
@@ -52,7 +51,7 @@ public class Stats : MonoBehaviour {
 			health = 0;
 			controller.isDead = true;
 			controller.controllerEnabled = false;
-			playerSettings.PlayerCursor(true);
+			controller.PlayerSettings.PlayerCursor(true);
 		}
 	}
 }
