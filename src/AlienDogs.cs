@@ -42,7 +42,7 @@ public class AlienDogs : MonoBehaviour {
 		//How many spawn spots
 		AlienRespawns = GameObject.FindGameObjectsWithTag("Alien Respawn");
 		//Start from random spawn
-		lastSpawn = Random.Range(0,AlienRespawns.Length-1);
+		lastSpawn = Random.Range(0,AlienRespawns.Length);
 		//How many aliens
 		aliens = 0;
 		

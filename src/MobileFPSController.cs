@@ -985,8 +985,8 @@ public class MobileFPSController : MonoBehaviour {
 				maxRecoil = Quaternion.Euler (40, 180f + maxRecoil_y,0);
 				
 				// Dampen towards the target rotation
-				CurrentWeapon.WeaponTransform [lastWeapon+1].transform.localRotation = Quaternion.Slerp (CurrentWeapon.WeaponTransform [lastWeapon+1].transform.localRotation, maxRecoil, Time.deltaTime * recoilSpeed);
-				CurrentWeapon.WeaponTransform [lastWeapon + 1].transform.localPosition = Vector3.Lerp (CurrentWeapon.WeaponTransform [lastWeapon + 1].transform.localPosition, new Vector3(0f,0,-0.8f), Time.deltaTime * recoilSpeed);
+				CurrentWeapon.WeaponTransform [1].transform.localRotation = Quaternion.Slerp (CurrentWeapon.WeaponTransform [1].transform.localRotation, maxRecoil, Time.deltaTime * recoilSpeed);
+				CurrentWeapon.WeaponTransform [1].transform.localPosition = Vector3.Lerp (CurrentWeapon.WeaponTransform [1].transform.localPosition, new Vector3(0f,0,-0.8f), Time.deltaTime * recoilSpeed);
 			}
 			recoil[0] -= Time.deltaTime;
 		}

@@ -63,8 +63,22 @@ public class MissionTests {
 		GameObject[] spots = GameObject.FindGameObjectsWithTag("Alien Respawn");
 		GameObject[] particles = GameObject.FindGameObjectsWithTag("Spawn Particle");
 		int first = System.Array.FindIndex(spots, s => Above(s, particles[0]));
-		Assert.InRange(first, 0, 2);
+		Assert.InRange(first, 0, 3);
 		for (int i = 0; i < 5; i++) Assert.True(Above(spots[(first + i) % 4], particles[i]));
+	}
+
+	[Theory]
+	[InlineData("AlienDogs")]
+	[InlineData("ForestGuests")]
+	public void SpawnSpots_TheLastCanBeTheStart(string map) {
+		//one start in four takes it: 60 starts all miss it about once in 30 million
+		bool last = false;
+		for (int run = 0; run < 60 && !last; run++) {
+			Game.Start(map);
+			Game.Continue();
+			last = Above(GameObject.FindGameObjectsWithTag("Alien Respawn")[3], GameObject.FindGameObjectWithTag("Spawn Particle"));
+		}
+		Assert.True(last);
 	}
 
 	static bool Above(GameObject spot, GameObject particle) {
