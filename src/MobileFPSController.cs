@@ -545,7 +545,6 @@ public class MobileFPSController : MonoBehaviour {
 						//check if we are controlling the character
 						if (showJoystick && t.fingerId == joystickFinger) {
 							joystickActive = true;
-							float r = arrowSize*2f + middleSize;
 
 							//#######################################
 							//calculate how much the finger moved
