@@ -831,7 +831,7 @@ public class MobileFPSController : MonoBehaviour {
 								CurrentWeapon.muzzleFlash[0].Stop();
 								CurrentWeapon.shells[0].Stop();
 							}
-							//stops last m4a1 fire
+							//stops last p90 fire
 							else if (CurrentWeapon == WeaponList[2]) {
 								CurrentWeapon.muzzleFlash[lastWeapon].Stop();
 								CurrentWeapon.shells[lastWeapon].Stop();
@@ -846,7 +846,7 @@ public class MobileFPSController : MonoBehaviour {
 							recoil[0] += 0.03f;
 						} 
 						else if (CurrentWeapon == WeaponList[2]) {
-							//m4a1 animation logic
+							//p90 animation logic
 							if (lastWeapon == 0)
 							{
 								lastWeapon = 1;
